@@ -1,0 +1,48 @@
+namespace AdColony
+{
+    public enum AdOrientationType {
+        AdColonyOrientationPortrait,
+        AdColonyOrientationLandscape,
+        /// <summary>
+        /// The ad manager uses this value so ads may show in any orientation.
+        /// </summary>
+        AdColonyOrientationAll
+    }
+
+    public enum AdZoneType {
+        AdColonyZoneTypeInterstitial,
+        AdColonyZoneTypeBanner,
+        AdColonyZoneTypeNative
+    }
+
+    public enum AdsIAPEngagementType {
+        AdColonyIAPEngagementEndCard,
+        AdColonyIAPEngagementOverlay
+    }
+
+    public enum AdMetadataGenderType {
+       	/// <summary>
+       	/// Unknown is the default, since its value is 0.
+       	/// </summary>
+       	Unknown,
+       	Male,
+       	Female
+    }
+
+    public enum AdMetadataMaritalStatusType {
+        Unknown,
+        Single,
+        Married
+    }
+
+    public enum AdMetadataEducationLevelType {
+       	Unknown,
+       	GradeSchool,
+       	SomeHighSchool,
+       	HighSchool,
+       	SomeCollege,
+       	AssociateDegree,
+       	BachelorDegree,
+       	GraduateDegree
+    }
+}
