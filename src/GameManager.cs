@@ -424,6 +424,7 @@ public class GameManager : SingletonMono<GameManager>
                 {
                     canPlay = false;
                     inputPanelScore.text = Count.ToString();
+                    Total += (int) Count;
                     inputPanel.SetActive(true);
                     Turn = 5;
                 }

@@ -32,6 +32,7 @@ public class PlayerHandler : MonoBehaviour
         if (gameObject.activeSelf && manager.Speed > 0)
         {
             transform.RotateAround(transform.position, isLeft ? left : right, manager.Speed);
+            manager.Count += manager.Speed / 360;
 
             // Above speed 40 the effect fades out; GameManager fades it back in when the spin
             // stops.
