@@ -226,8 +226,7 @@ public static class Program
         switch (words[0])
         {
             case "click":
-                var items = Shown<ItemHandler>();
-                var button = arg.StartsWith("item ") ? items.ElementAtOrDefault((int)n.Last() - 1)?.btn : Shown<Button>().FirstOrDefault(b => b.name == arg);
+                var button = arg.StartsWith("item ") ? Shown<ItemHandler>().ElementAtOrDefault((int)n.Last() - 1)?.btn : Shown<Button>().FirstOrDefault(b => b.name == arg);
                 if (button)
                     button.onClick.Invoke();
                 else
@@ -312,9 +311,9 @@ public static class Program
             Console.WriteLine($"input {field.name}: {field.text}");
         Print("buttons", Shown<Button>().Where(b => !b.GetComponent<ItemHandler>()).Select(b => b.image.sprite ? $"{b.name} [{b.image.sprite.name}]" : b.name));
         Console.WriteLine("banner: " + (BannerView.showing ? "shown" : "hidden"));
-        var played = Shown<AudioSource>().SelectMany(s => s.played).GroupBy(c => c.name).Select(g => g.Count() > 1 ? $"{g.Key} x{g.Count()}" : g.Key);
-        Print("sounds", played);
-        Shown<AudioSource>().ForEach(s => s.played.Clear());
+        var sources = Shown<AudioSource>();
+        Print("sounds", sources.SelectMany(s => s.played).GroupBy(c => c.name).Select(g => g.Count() > 1 ? $"{g.Key} x{g.Count()}" : g.Key));
+        sources.ForEach(s => s.played.Clear());
     }
 
     static string SpriteName(Sprite sprite) => sprite ? sprite.name : "none";
