@@ -53,6 +53,14 @@ public class AdvertisementsManager : MonoBehaviour
 
     void Start()
     {
+        // A second manager, brought by loading this scene again, leaves so the kept one alone
+        // answers the static ad events.
+        if (instance != null && instance != this)
+        {
+            Destroy(gameObject);
+            return;
+        }
+
         // Set in Start rather than Awake, so callers that run earlier will find instance unset.
         instance = this;
         DontDestroyOnLoad(gameObject);

@@ -79,6 +79,13 @@ public class Jobs : Play
         Enter();
         Do("click Play");
         Assert.Equal(new[] { "lock", "part1_6" }, Items()[5..]);
+        // The splash scene loaded again brings its ads manager again: one video still unlocks once.
+        UnityEngine.SceneManagement.SceneManager.LoadScene(0);
+        Do("wait 6.1", "click Start", "click Play");
+        var limit = GameManager.instance.Limit;
+        Do("click item 6", "click ConfYes", "wait 0.1");
+        Assert.Equal(limit + 1, GameManager.instance.Limit);
+        Assert.Equal("part1_5", Items()[5]);
     }
 
     [Fact]
