@@ -50,9 +50,8 @@ public class GameManager : SingletonMono<GameManager>
         get { return turn; }
         set
         {
-            // The cast is a no-op on an int; the text is zero-padded to two digits, so 5 shows as
-            // "05".
-            turn = (int)value;
+            // The text is zero-padded to two digits, so 5 shows as "05".
+            turn = value;
             txtTurn.text = turn.ToString("00");
         }
     }
@@ -202,11 +201,10 @@ public class GameManager : SingletonMono<GameManager>
     private void InitPart1InShop()
     {
         sprPart1 = Resources.LoadAll<Sprite>("Part1");
-        Sprite[] result = sprPart1;
 
-        for (int i = 0; i < result.Length; i++)
+        for (int i = 0; i < sprPart1.Length; i++)
         {
-            GameObject go = Instantiate(itemPre) as GameObject;
+            GameObject go = Instantiate(itemPre);
             go.GetComponent<ItemHandler>().btn.image.sprite = sprPart1[i];
             go.GetComponent<ItemHandler>().type = ItemType.part1;
             go.GetComponent<ItemHandler>().id = i;
@@ -233,11 +231,10 @@ public class GameManager : SingletonMono<GameManager>
     private void InitPart2InShop()
     {
         sprPart2 = Resources.LoadAll<Sprite>("Part2");
-        Sprite[] result = sprPart2;
 
-        for (int i = 0; i < result.Length; i++)
+        for (int i = 0; i < sprPart2.Length; i++)
         {
-            GameObject go = Instantiate(itemPre) as GameObject;
+            GameObject go = Instantiate(itemPre);
             go.GetComponent<ItemHandler>().btn.image.sprite = sprPart2[i];
             go.GetComponent<ItemHandler>().type = ItemType.part2;
             go.GetComponent<ItemHandler>().id = i;
@@ -259,11 +256,10 @@ public class GameManager : SingletonMono<GameManager>
     private void InitPart3InShop()
     {
         sprPart3 = Resources.LoadAll<Sprite>("Part3");
-        Sprite[] result = sprPart3;
 
-        for (int i = 0; i < result.Length; i++)
+        for (int i = 0; i < sprPart3.Length; i++)
         {
-            GameObject go = Instantiate(itemPre) as GameObject;
+            GameObject go = Instantiate(itemPre);
             go.GetComponent<ItemHandler>().btn.image.sprite = sprPart3[i];
             go.GetComponent<ItemHandler>().type = ItemType.part3;
             go.GetComponent<ItemHandler>().id = i;
@@ -334,10 +330,9 @@ public class GameManager : SingletonMono<GameManager>
 
     void StartPlay()
     {
-        // currentTime is assigned but never read by the spin logic shown.
+        // currentTime is assigned but never read.
         currentTime = totalTime;
         isPlay = true;
-        currentTime = totalTime;
     }
 
     /// <summary>
