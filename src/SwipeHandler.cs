@@ -21,7 +21,7 @@ public class SwipeHandler : MonoBehaviour {
     private Ray ray;
     private RaycastHit hit;
     private float speed = 100;
-    private bool isTrue;
+    private bool isSwipeArmed;
     
     void Start()
     {
@@ -55,18 +55,18 @@ public class SwipeHandler : MonoBehaviour {
                 // the armed state, and a miss leaves it as it was.
                 if (hit.collider.name ==  "Background")
                 {
-                    isTrue = true;
+                    isSwipeArmed = true;
                     firstPressPos = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
                     timeFirst = Time.time;
                 }
                 else
                 {
-                    isTrue = false;
+                    isSwipeArmed = false;
                 }
                 
             }
         }
-        if(Input.GetMouseButtonUp(0) && isTrue)
+        if(Input.GetMouseButtonUp(0) && isSwipeArmed)
         {
 			secondPressPos = new Vector2 (Input.mousePosition.x, Input.mousePosition.y );
 
@@ -144,7 +144,7 @@ public class SwipeHandler : MonoBehaviour {
             // nothing.
             timeFirst = 0;
             timeSecond = 0;
-            isTrue = false;
+            isSwipeArmed = false;
         }
     }
 
@@ -166,19 +166,19 @@ public class SwipeHandler : MonoBehaviour {
 
                     if (hit.collider.name == "Background")
                     {
-                        isTrue = true;
+                        isSwipeArmed = true;
                         firstPressPos = new Vector2(touch.position.x, touch.position.y);
                         timeFirst = Time.time;
                     }
                     else
                     {
-                        isTrue = false;
+                        isSwipeArmed = false;
                     }
 
                 }
                 
             }
-            if (touch.phase == TouchPhase.Ended && isTrue)
+            if (touch.phase == TouchPhase.Ended && isSwipeArmed)
             {
                 secondPressPos = new Vector2(touch.position.x, touch.position.y);
 
@@ -188,7 +188,7 @@ public class SwipeHandler : MonoBehaviour {
                 {
                     manager.Count = 0;
                 }
-                currentSwipe = new Vector3(secondPressPos.x - firstPressPos.x, secondPressPos.y - firstPressPos.y);
+                currentSwipe = new Vector2(secondPressPos.x - firstPressPos.x, secondPressPos.y - firstPressPos.y);
                 currentSwipe.Normalize();
                 
                 if (currentSwipe.y > 0 && currentSwipe.x > -0.5f && currentSwipe.x < 0.5f)
@@ -244,7 +244,7 @@ public class SwipeHandler : MonoBehaviour {
 
 				timeFirst = 0;
 				timeSecond = 0;
-				isTrue = false;
+				isSwipeArmed = false;
 			}
 			
 			
