@@ -67,7 +67,7 @@ public class AdvertisementsManager : MonoBehaviour
         
         RequestAdmobInterstitial_1();
         RequestAdmobInterstitial_2();
-        RequestAdMobReward_1();
+        InitializeAdMobReward_1();
         RequestAdMobBanner();
         AdColonyHandlers();
         ConfigureAdColony();
@@ -87,7 +87,7 @@ public class AdvertisementsManager : MonoBehaviour
         adMob_Interstitial_1.LoadAd(request);
         // Each request builds a new ad object, so the closed handler is attached to that new
         // object and fires once per shown ad.
-        adMob_Interstitial_1.OnAdClosed += AdMob_Insterstitial_1_OnAdClosed;
+        adMob_Interstitial_1.OnAdClosed += AdMob_Interstitial_1_OnAdClosed;
     }
 
     public bool ShowAdmobInterstitial_1()
@@ -115,7 +115,7 @@ public class AdvertisementsManager : MonoBehaviour
     /// Once shown, an interstitial is destroyed and replaced by a freshly loaded one, so the next
     /// Show has an ad to use.
     /// </summary>
-    private void AdMob_Insterstitial_1_OnAdClosed(object sender, EventArgs e)
+    private void AdMob_Interstitial_1_OnAdClosed(object sender, EventArgs e)
     {
         DestroyAdmobInterstitial_1();
         RequestAdmobInterstitial_1();
@@ -126,7 +126,7 @@ public class AdvertisementsManager : MonoBehaviour
         adMob_Interstitial_2 = new InterstitialAd(AdMobInterstitialID_2);
         AdRequest request = new AdRequest.Builder().Build();
         adMob_Interstitial_2.LoadAd(request);
-        adMob_Interstitial_2.OnAdClosed += AdMob_Insterstitial_2_OnAdClosed;
+        adMob_Interstitial_2.OnAdClosed += AdMob_Interstitial_2_OnAdClosed;
     }
 
     public bool ShowAdmobInterstitial_2()
@@ -150,7 +150,7 @@ public class AdvertisementsManager : MonoBehaviour
         }
     }
 
-    private void AdMob_Insterstitial_2_OnAdClosed(object sender, EventArgs e)
+    private void AdMob_Interstitial_2_OnAdClosed(object sender, EventArgs e)
     {
         DestroyAdmobInterstitial_2();
         RequestAdmobInterstitial_2();
@@ -160,7 +160,7 @@ public class AdvertisementsManager : MonoBehaviour
 
     #region Rewarded Video
 
-    void RequestAdMobReward_1()
+    void InitializeAdMobReward_1()
     {
         // The rewarded video object is shared, so its handlers are attached only once, guarded by
         // the flag below, or each reload would add duplicate rewards.
@@ -466,7 +466,7 @@ public class AdvertisementsManager : MonoBehaviour
     public bool ShowUnityRewardAd()
     {
         ShowOptions options = new ShowOptions();
-        options.resultCallback = AdCallbackhandler;
+        options.resultCallback = AdCallbackHandler;
         // The "rewardedVideo" placement has to exist in the Unity Ads project for this check to
         // pass.
         if(Advertisement.IsReady("rewardedVideo"))
@@ -480,7 +480,7 @@ public class AdvertisementsManager : MonoBehaviour
         }
     }
 
-    void AdCallbackhandler(ShowResult result)
+    void AdCallbackHandler(ShowResult result)
     {
         switch (result)
         {
