@@ -2,7 +2,7 @@ using UnityEngine;
 
 
 /// <summary>
-/// The trailing comma is allowed in C# enums.
+/// Which layer of the spinner a shop item sets.
 /// </summary>
 public enum ItemType
 {

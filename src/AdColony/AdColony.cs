@@ -21,9 +21,6 @@ namespace AdColony
     }
 
     public enum AdMetadataGenderType {
-       	/// <summary>
-       	/// Unknown is the default, since its value is 0.
-       	/// </summary>
        	Unknown,
        	Male,
        	Female
