@@ -69,15 +69,15 @@ public class RateMe : MonoBehaviour {
     public void OnButton_Share()
     {
         string productName = Application.productName;
-        string ShareLink = string.Empty;
+        string shareLink = string.Empty;
 
         if (Store == SelectStore.Google_Play)
         {
-            ShareLink = "https://play.google.com/store/apps/details?id=" + bundleIdentifier;
+            shareLink = "https://play.google.com/store/apps/details?id=" + bundleIdentifier;
         }
         else if (Store == SelectStore.Amazon_Store)
         {
-            ShareLink = "http://www.amazon.com/gp/mas/dl/android?p=" + bundleIdentifier;
+            shareLink = "http://www.amazon.com/gp/mas/dl/android?p=" + bundleIdentifier;
         }
 
         // Builds an Android ACTION_SEND text intent through JNI; this only works on an Android
@@ -89,7 +89,7 @@ public class RateMe : MonoBehaviour {
         intentObject.Call<AndroidJavaObject>("setType", "text/plain");
         intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), productName);
         // With App_Store selected the shared text is an empty string.
-        intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), ShareLink);
+        intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), shareLink);
 
         AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");

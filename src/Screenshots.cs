@@ -23,7 +23,7 @@ public class Screenshots : MonoBehaviour {
     void Update () 
     {
 
-        if (Input.GetKeyDown((KeyCode.S)))
+        if (Input.GetKeyDown(KeyCode.S))
         {
             Application.CaptureScreenshot(counter + ".png");
             counter++;
